@@ -1,0 +1,5 @@
+public struct Information
+{
+    public int Durability { get; set; }
+    public int Nesting { get; set; }
+}
