@@ -164,6 +164,19 @@ public class SpawnObject : MonoBehaviour
             script.script = this;
             
         }
+        // 겹쳐서 스폰하지 못했으면 세었던 수를 되돌림
+        else if (_object[random].type == "pick")
+        {
+            pickCnt--;
+        }
+        else if (_object[random].type == "axe")
+        {
+            axeCnt--;
+        }
+        else if (_object[random].type == "weapon")
+        {
+            allCnt--;
+        }
 
 
 
