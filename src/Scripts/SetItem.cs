@@ -94,11 +94,11 @@ public class ItemInstallation : MonoBehaviour
         check = false;
         itemPos = this.GetComponent<PlayerController>().playerDir;
         
+        ChangeItemPos(); //플레이어와 가까운 곳 (위치변경)
+
         int layerMask = 1 << LayerMask.NameToLayer("Object");
         RaycastHit2D hit = Physics2D.BoxCast(item.transform.position, item.transform.localScale / 2, 0, Vector2.zero, 0, layerMask);
         
-        ChangeItemPos(); //플레이어와 가까운 곳 (위치변경)
-
         if(hit.collider == null)
         {
             canInstall = true;
