@@ -234,7 +234,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
         public void Translate(float x, float y, float z) => localPosition += new Vector3(x, y, z);

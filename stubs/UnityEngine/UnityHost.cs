@@ -22,7 +22,6 @@ namespace UnityEngine
         public static string Scene { get; private set; }
         public static bool Quit { get; internal set; }
         public static int Vibrations { get; internal set; }
-        public static int Exceptions { get; private set; }
 
         /// <summary>Told each time a script sets an animator trigger, so that the host can play the clip's events.</summary>
         public static event Action<Animator, string> Triggered;
@@ -53,7 +52,7 @@ namespace UnityEngine
             Physics2D.Reset();
             Input.down.Clear();
             loading = null; Scene = null; Triggered = null;
-            Quit = false; Vibrations = 0; Exceptions = 0;
+            Quit = false; Vibrations = 0;
             Time.time = 0f; Time.timeScale = 1f;
         }
 
@@ -155,7 +154,6 @@ namespace UnityEngine
             try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e)
             {
-                Exceptions++;
                 Console.Error.WriteLine($"{e.InnerException.GetType().Name}: {e.InnerException.Message} ({target.GetType().Name}.{method})\n{e.InnerException.StackTrace}");
             }
         }
