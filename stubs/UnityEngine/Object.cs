@@ -88,8 +88,7 @@ namespace UnityEngine
         public GameObject(string name = "New Game Object", params Type[] types)
         {
             this.name = name;
-            transform = new Transform();
-            if (types.Contains(typeof(RectTransform))) transform = new RectTransform();
+            transform = types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             transform.gameObject = this;
             components.Add(transform);
             UnityHost.world.Add(this);
