@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class Option : MonoBehaviour
+public class SetOption : MonoBehaviour
 {
     Slider bgmSlider;
     Slider seSlider;

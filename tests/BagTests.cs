@@ -42,6 +42,9 @@ public class BagTests
         Assert.Contains("slot 1: 나무 x30", play.State);
         play.Do("move 1 2");
         Assert.Contains("slot 1: 나무 x10 durability 0 sprite wood\nslot 2: 나무 x30", play.State);
+        play = new Play();
+        play.Do("give 나무 28 1", "bag", "move 0 1", "give 나무 5 4", "move 0 1");
+        Assert.Contains("slot 0: 나무 x3 durability 12 sprite wood\nslot 1: 나무 x30 durability 36 sprite wood\n", play.State);
     }
 
     [Fact]

@@ -44,6 +44,8 @@ public class FarmTests
         Assert.Contains("slot 0: 낚싯대 x1 durability 28", state);
         play.Do("wait 1.1");
         Assert.Contains("fishing texts [||] fish image off", play.State);
+        play.Do("attack", "attack");
+        Assert.Contains("slot 1: 물고기 x1", play.State);
     }
 
     [Fact]

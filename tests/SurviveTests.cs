@@ -38,10 +38,8 @@ public class SurviveTests
         Assert.Equal(day, play.Line("day"));
         play = new Play();
         Gamemanager.instance._playerEnergy = 1;
-        play.Do("wait 20");
-        Assert.StartsWith("death screen", play.Line("death"));
-        Assert.DoesNotContain("death screen 0", play.Line("death"));
-        Assert.Contains("time scale 0", play.Line("death"));
+        play.Do("wait 21");
+        Assert.StartsWith("death screen 1 | time scale 0", play.Line("death"));
     }
 
     [Fact]

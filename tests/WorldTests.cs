@@ -77,7 +77,7 @@ public class WorldTests
         Gamemanager.instance._day = 2;
         play.Do("wait 2");
         var spawner = Play.All<SpawnObject>().First();
-        Assert.True(spawner.monsterCnt > 2);
+        Assert.Equal(4, spawner.monsterCnt);
         Assert.Equal(spawner.monsterCnt, Play.All<EnemyAI>().Count());
     }
 }

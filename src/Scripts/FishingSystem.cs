@@ -90,6 +90,7 @@ public class FishingSystem : MonoBehaviour
         this.isFishing = false;
         if (this.canGetFish)
         {
+            this.canGetFish = false;
             GetFish();
         }
         else

@@ -79,7 +79,7 @@ public class Gamemanager : MonoBehaviour
         HpSlider.transform.localPosition = new Vector3(0, (1f - (float)_playerHp / _playerMaxHp) * -100f, 0);
         _hpText.text = $"{(float)_playerHp / _playerMaxHp * 100f:F0}%";
 
-        if (_playerHp <= 0 || _playerEnergy == 0)
+        if ((_playerHp <= 0 || _playerEnergy == 0) && Time.timeScale > 0f)
         {
             Instantiate(_die);
             Time.timeScale = 0f;

@@ -36,6 +36,8 @@ public class SpawnObject : MonoBehaviour
     public int pickCnt, axeCnt, allCnt, monsterCnt;
 
     public int monsterCntMaxLV;
+    // 날짜를 곱하기 전의 몬스터 스폰 제한
+    private int monsterCntMaxBase;
     // 스폰시킬 몬스터 프리팹 목록
     [SerializeField]
     private GameObject[] monster;
@@ -53,6 +55,7 @@ public class SpawnObject : MonoBehaviour
     
     private void Awake()
     {
+        monsterCntMaxBase = monsterCntMax;
         // 파싱
         string[] line = Resources.Load<TextAsset>("3.ObjectData/"+AreaName).text.Split('\n');
         for (int i = 1; i < line.Length; i++)
@@ -110,7 +113,7 @@ public class SpawnObject : MonoBehaviour
        // gamemanager 날짜에 따른 곱으로 스폰 몽스터 수 증가
        if (monsterCntMax < monsterCntMaxLV)
        {
-        monsterCntMax *= Gamemanager.instance._day;
+        monsterCntMax = monsterCntMaxBase * Gamemanager.instance._day;
        }
        Spawn(random);
        // 몬스터 종류중 하나 스폰

@@ -329,7 +329,7 @@ public class Inventory : MonoBehaviour
             {
                 int tmp;
                 information[itemCodeSet].Nesting += 1;
-                tmp = Mathf.FloorToInt((float)information[itemCodeSet].Durability / (float)information[itemCntSet].Nesting);
+                tmp = Mathf.FloorToInt((float)information[itemCntSet].Durability / (float)information[itemCntSet].Nesting);
                 information[itemCntSet].Nesting -= 1;
                 if(information[itemCntSet].Nesting == 0)
                 {
