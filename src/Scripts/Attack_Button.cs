@@ -13,7 +13,7 @@ public class Attack_Button : MonoBehaviour
     Color markColor;
     [SerializeField]
     GameObject markObject;
-    public GameObject dlatl;
+    public GameObject tilledGround;
 
     private void Awake() {
         markRenderer = markObject.GetComponent<SpriteRenderer>();
@@ -136,7 +136,7 @@ public class Attack_Button : MonoBehaviour
 
             if(!Physics2D.BoxCast(new Vector2(x, y + 1), new Vector2(0.5f, 0.5f), 0f, Vector2.zero, 0f, layerMask))
             {
-                Instantiate(dlatl).transform.position = new Vector2(x, y + 1);
+                Instantiate(tilledGround).transform.position = new Vector2(x, y + 1);
                 map.SetTile(setMap, mapSet);
                 Gamemanager.instance.groundPos.Add(new Vector2(x, y + 1));
                 player.Attack();
