@@ -74,7 +74,7 @@ public class Gamemanager : MonoBehaviour
             _day++;
         }
         //시각화
-        timeSlider.value = (float)_time / 600;
+        timeSlider.value = _time / 600;
         dayText.text = $"{_day} Day";
         HpSlider.transform.localPosition = new Vector3(0, (1f - (float)_playerHp / _playerMaxHp) * -100f, 0);
         _hpText.text = $"{(float)_playerHp / _playerMaxHp * 100f:F0}%";

@@ -160,7 +160,7 @@ public class SpawnObject : MonoBehaviour
         if (hit.transform == null)
         {
             GameObject temp = Instantiate(_prefab);
-            temp.transform.position = (Vector2)pos;
+            temp.transform.position = pos;
             temp.transform.parent = this.gameObject.transform;
             ObjectSet script = temp.GetComponent<ObjectSet>();
             script._object = _object[random];
@@ -206,7 +206,7 @@ public class SpawnObject : MonoBehaviour
         {
             monsterCnt++;
             GameObject temp = Instantiate(monster[random]);
-            temp.transform.position = (Vector2)pos;
+            temp.transform.position = pos;
             temp.transform.parent = this.gameObject.transform;
             EnemyAI script = temp.GetComponent<EnemyAI>();
             script.script = this;

@@ -246,7 +246,7 @@ public class Inventory : MonoBehaviour
         else
         {
             durabilitySliderObject[itemCnt].SetActive(true);
-            durabilitySlider[itemCnt].value = (float)information[itemCnt].Durability / (float)(_itemData[_itemName[itemCnt]].MaxDurability * information[itemCnt].Nesting);
+            durabilitySlider[itemCnt].value = (float)information[itemCnt].Durability / (_itemData[_itemName[itemCnt]].MaxDurability * information[itemCnt].Nesting);
         }
         if (information[itemCnt].Nesting == 0 || _itemData[_itemName[itemCnt]].MaxNesting == 1)
         {
@@ -329,7 +329,7 @@ public class Inventory : MonoBehaviour
             {
                 int tmp;
                 information[itemCodeSet].Nesting += 1;
-                tmp = Mathf.FloorToInt((float)information[itemCntSet].Durability / (float)information[itemCntSet].Nesting);
+                tmp = Mathf.FloorToInt((float)information[itemCntSet].Durability / information[itemCntSet].Nesting);
                 information[itemCntSet].Nesting -= 1;
                 if(information[itemCntSet].Nesting == 0)
                 {

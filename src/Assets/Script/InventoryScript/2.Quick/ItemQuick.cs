@@ -17,7 +17,7 @@ public class ItemQuick : MonoBehaviour
             if (Inventory.bag._itemData[Inventory.bag._itemName[count]].MaxDurability > 1)
             {
                 _slider.gameObject.SetActive(true);
-                _slider.value = (float)Inventory.bag.information[count].Durability / (float)(Inventory.bag._itemData[Inventory.bag._itemName[count]].MaxDurability * Inventory.bag.information[count].Nesting);
+                _slider.value = (float)Inventory.bag.information[count].Durability / (Inventory.bag._itemData[Inventory.bag._itemName[count]].MaxDurability * Inventory.bag.information[count].Nesting);
             }
             else
             {

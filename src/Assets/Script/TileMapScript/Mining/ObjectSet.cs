@@ -125,7 +125,7 @@ public class ObjectSet : MonoBehaviour
                     dum2.GetComponent<getItem>()._data = Inventory.bag._itemData[_object.drop];
                 }
             }
-            hpSlider.value = (float)hp / (float)_object.hp;
+            hpSlider.value = (float)hp / _object.hp;
         }
     }
 
